@@ -25,4 +25,32 @@ namespace Nightmare
     {
         EndPoint, EnemiesDead, KillPoint, None
     };
+
+    /// <summary>
+    /// The codes Trigger.getAction returns for Teleport, Touch and Load.
+    /// </summary>
+    public enum TriggerActions
+    {
+        Target = 4, Door = 6, Level = 7
+    };
+
+    /// <summary>
+    /// Background ids at the start of a level file, in the order of Level.Load's switch.
+    /// </summary>
+    public enum GamePlayBackgrounds
+    {
+        greenhills, deserthills, snowmountains, NightmareLevel1, NightmareLevel2, NightmareLevel3, NightmareLevel4,
+        Nightmare_Credits, BeforeYouWakeFlower1, IsolatedRoad, WeAreSleeping, SweetDreams, Reflection,
+        DissectSweetDreams, WhatsBehind, RedMaze, IsItPeace, BranchOfDream, HalfSleep, RealityIsBlurry
+    };
+
+    /// <summary>
+    /// Record codes in a level file. Layer markers are 1234567890 plus the layer (layer 3 is read
+    /// as the literal 1234567893); no coordinate takes any of these values.
+    /// </summary>
+    public enum FileCode
+    {
+        Type = 1234567880, Location, Scale, Rotation, ActionProperties, HeightMap, EndHeightPoints, WallMap,
+        WallMapEnd, EndFile, Backgrounds, Actions, Foregrounds, Backdrops = 1234567895
+    };
 }

@@ -12,11 +12,6 @@ using Microsoft.Xna.Framework.Storage;
 
 namespace Nightmare
 {
-    /// <summary>
-    /// The order is Playing, Paused, ConfirmOverride, OptionsScreen. Update treats every state not
-    /// listed in its branches as the pause menu.
-    /// </summary>
-    enum GameState { Playing, Paused, ConfirmOverride, OptionsScreen }
     class Level
     {
         private const Buttons PAUSEBUTTON = Buttons.Start;
@@ -1718,7 +1713,7 @@ namespace Nightmare
             int fileType;
             bool notEndFile = true;
 
-            string finalFile = Microsoft.Xna.Framework.Storage.StorageContainer.TitleLocation + @"\level" + currLevelNumber + ".beans";
+            string finalFile = Path.Combine(Microsoft.Xna.Framework.Storage.StorageContainer.TitleLocation, "level" + currLevelNumber + ".beans");
             BinaryReader bWriter = new BinaryReader(File.Open(finalFile, FileMode.Open, FileAccess.Read));
             // This selects the background. An unknown id leaves backgroundImage unset.
             fileType = (int)bWriter.ReadInt32();

@@ -902,7 +902,8 @@ namespace Nightmare
         {
             GraphicsDevice.Clear(Color.Black);
             
-            spriteBatch.Begin();
+            // Non-premultiplied, as XNA 3.1 blended, so the opacity setters fade what they tint.
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // Overlays are drawn after the level, so the title and tutorials sit on top of it.
             if (mainState == GameState.Playing || mainState == GameState.Credits)

@@ -1,0 +1,88 @@
+// Stand-in for XNA's Microsoft.Xna.Framework.GamerServices (sign-in, Guide and marketplace),
+// which MonoGame does not have. It holds only what the game calls: every controller has a
+// signed-in local profile, the Guide never opens, the storage selector completes at once with a
+// connected device, and the game runs as an unpaid trial.
+using System;
+using System.Threading.Tasks;
+using Microsoft.Xna.Framework.Storage;
+
+namespace Microsoft.Xna.Framework.GamerServices
+{
+    public class GamerServicesComponent : GameComponent
+    {
+        public GamerServicesComponent(Game game) : base(game)
+        {
+        }
+    }
+
+    public enum GamerPresenceMode
+    {
+    }
+
+    public class GamerPresence
+    {
+        public GamerPresenceMode PresenceMode { get; set; }
+    }
+
+    public class Gamer
+    {
+        private static readonly SignedInGamer[] signedIn = { new SignedInGamer(), new SignedInGamer(), new SignedInGamer(), new SignedInGamer() };
+
+        public static SignedInGamerCollection SignedInGamers { get; } = new SignedInGamerCollection(signedIn);
+    }
+
+    public class SignedInGamer : Gamer
+    {
+        public GamerPresence Presence { get; } = new GamerPresence();
+    }
+
+    public class SignedInGamerCollection
+    {
+        private readonly SignedInGamer[] gamers;
+
+        internal SignedInGamerCollection(SignedInGamer[] gamersIn)
+        {
+            gamers = gamersIn;
+        }
+
+        public SignedInGamer this[PlayerIndex index]
+        {
+            get { return gamers[(int)index]; }
+        }
+    }
+
+    public static class Guide
+    {
+        public static bool IsVisible
+        {
+            get { return false; }
+        }
+
+        /// <summary>
+        /// No purchase can be made here, so the game is always a trial; only a test sets this.
+        /// </summary>
+        public static bool IsTrialMode { get; set; } = true;
+
+        public static void ShowSignIn(int paneCount, bool onlineOnly)
+        {
+        }
+
+        public static void ShowMarketplace(PlayerIndex player)
+        {
+            Console.WriteLine("Marketplace: the full game can't be bought here.");
+        }
+
+        public static IAsyncResult BeginShowStorageDeviceSelector(PlayerIndex player, AsyncCallback callback, object state)
+        {
+            TaskCompletionSource<StorageDevice> selection = new TaskCompletionSource<StorageDevice>(state);
+            selection.SetResult(new StorageDevice());
+            callback(selection.Task);
+            return selection.Task;
+        }
+
+        public static StorageDevice EndShowStorageDeviceSelector(IAsyncResult result)
+        {
+            return ((Task<StorageDevice>)result).Result;
+        }
+    }
+}

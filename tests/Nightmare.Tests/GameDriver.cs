@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Nightmare.Tests
+{
+    /// <summary>
+    /// Runs a NightmareGame as Program does, with a virtual SDL game controller as player one, and
+    /// steps a script once per frame from a component; each yield is one frame.
+    /// </summary>
+    internal class GameDriver : GameComponent
+    {
+        [DllImport("libSDL2-2.0.so.0")] private static extern int SDL_JoystickAttachVirtual(int type, int naxes, int nbuttons, int nhats);
+        [DllImport("libSDL2-2.0.so.0")] private static extern int SDL_JoystickDetachVirtual(int index);
+        [DllImport("libSDL2-2.0.so.0")] private static extern IntPtr SDL_JoystickOpen(int index);
+        [DllImport("libSDL2-2.0.so.0")] private static extern int SDL_JoystickSetVirtualButton(IntPtr joy, int button, byte down);
+        [DllImport("libSDL2-2.0.so.0")] private static extern int SDL_JoystickSetVirtualAxis(IntPtr joy, int axis, short value);
+
+        private static readonly Buttons[] buttonOrder = { Buttons.A, Buttons.B, Buttons.X, Buttons.Y, Buttons.Back, Buttons.BigButton, Buttons.Start,
+            Buttons.LeftStick, Buttons.RightStick, Buttons.LeftShoulder, Buttons.RightShoulder, Buttons.DPadUp, Buttons.DPadDown, Buttons.DPadLeft, Buttons.DPadRight };
+
+        public new readonly NightmareGame Game;
+        private readonly IEnumerator<object> script;
+        private readonly int device;
+        private readonly IntPtr joystick;
+        private Exception failure;
+        public int Frame;
+
+        private GameDriver(NightmareGame game, Func<GameDriver, IEnumerable<object>> scriptIn) : base(game)
+        {
+            Game = game;
+            script = scriptIn(this).GetEnumerator();
+            device = SDL_JoystickAttachVirtual(1, 6, 15, 0);
+            joystick = SDL_JoystickOpen(device);
+        }
+
+        /// <summary>
+        /// Starts a new game, runs the script to its end and rethrows what it threw.
+        /// </summary>
+        public static void Play(Func<GameDriver, IEnumerable<object>> scriptIn)
+        {
+            using (NightmareGame game = new NightmareGame())
+            {
+                GameDriver driver = new GameDriver(game, scriptIn);
+                game.Components.Add(driver);
+                game.IsFixedTimeStep = false;
+                game.Run();
+                SDL_JoystickDetachVirtual(driver.device);
+                if (driver.failure != null)
+                {
+                    throw new Exception("at frame " + driver.Frame, driver.failure);
+                }
+            }
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            Frame++;
+            try
+            {
+                if (!script.MoveNext())
+                {
+                    Game.Exit();
+                }
+            }
+            catch (Exception e)
+            {
+                failure = e;
+                Game.Exit();
+            }
+        }
+
+        public void Hold(Buttons button, bool down)
+        {
+            SDL_JoystickSetVirtualButton(joystick, Array.IndexOf(buttonOrder, button), (byte)(down ? 1 : 0));
+        }
+
+        /// <summary>
+        /// Left stick, with y up as on the pad (SDL's y grows downward).
+        /// </summary>
+        public void Stick(float x, float y)
+        {
+            SDL_JoystickSetVirtualAxis(joystick, 0, (short)(x * 32767));
+            SDL_JoystickSetVirtualAxis(joystick, 1, (short)(-y * 32767));
+        }
+
+        /// <summary>
+        /// Holds a button for a few frames, then lets it go for a few.
+        /// </summary>
+        public IEnumerable<object> Press(Buttons button)
+        {
+            Hold(button, true);
+            foreach (object f in Frames(4)) yield return f;
+            Hold(button, false);
+            foreach (object f in Frames(4)) yield return f;
+        }
+
+        public IEnumerable<object> Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                yield return null;
+            }
+        }
+
+        public IEnumerable<object> Until(Func<bool> condition, int maxFrames, string what)
+        {
+            for (int i = 0; !condition(); i++)
+            {
+                if (i == maxFrames)
+                {
+                    throw new TimeoutException("waited " + maxFrames + " frames for " + what);
+                }
+                yield return null;
+            }
+        }
+
+        public T Get<T>(string field)
+        {
+            return Get<T>(Game, field);
+        }
+
+        public static T Get<T>(object owner, string field)
+        {
+            return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        public GameState State
+        {
+            get { return Get<GameState>("mainState"); }
+        }
+
+        public Level Level
+        {
+            get { return Get<Level>("currLevel"); }
+        }
+
+        public Player Player
+        {
+            get { return Get<Player>("player"); }
+        }
+    }
+}
