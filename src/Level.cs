@@ -856,9 +856,9 @@ namespace Nightmare
 
                     // Players are kept horizontally inside the title-safe area. Other mobs are not
                     // clamped.
-                    if (mobs[test].isPlayer() && testLoc.X > titleSafeArea.Width + titleSafeArea.X)
+                    if (mobs[test].isPlayer() && testLoc.X > titleSafeArea.Width + titleSafeArea.X - mobs[test].getLocationRect().Width)
                     {
-                        testLoc.X = titleSafeArea.Width + titleSafeArea.X;
+                        testLoc.X = titleSafeArea.Width + titleSafeArea.X - mobs[test].getLocationRect().Width;
 
                     }
                     else if (mobs[test].isPlayer() && testLoc.X < titleSafeArea.X)

@@ -873,12 +873,13 @@ namespace Nightmare
             // level updates in the same frame.
             if (mainState == GameState.Credits)
             {
-                // Scrolls half a pixel per frame; once fully off the top it changes map and starts
-                // again below the screen.
+                // Scrolls half a pixel per frame; once fully off the top it changes map back to
+                // level 0, play goes on there, and the next roll starts below the screen.
                 creditY-=.5;
                 if (creditY <= -creditScreen.Height * screenscaleY)
                 {
                     changeMap();
+                    mainState = GameState.Playing;
                     creditY = titleSafe.Height + creditScreen.Height * screenscaleY;
                 }
             }

@@ -25,7 +25,7 @@ namespace Nightmare.Tests
             Buttons.LeftStick, Buttons.RightStick, Buttons.LeftShoulder, Buttons.RightShoulder, Buttons.DPadUp, Buttons.DPadDown, Buttons.DPadLeft, Buttons.DPadRight };
 
         public new readonly NightmareGame Game;
-        private readonly IEnumerator<object> script;
+        private readonly Stack<IEnumerator<object>> scripts = new Stack<IEnumerator<object>>();
         private readonly int device;
         private readonly IntPtr joystick;
         private Exception failure;
@@ -34,43 +34,59 @@ namespace Nightmare.Tests
         private GameDriver(NightmareGame game, Func<GameDriver, IEnumerable<object>> scriptIn) : base(game)
         {
             Game = game;
-            script = scriptIn(this).GetEnumerator();
+            scripts.Push(scriptIn(this).GetEnumerator());
             device = SDL_JoystickAttachVirtual(1, 6, 15, 0);
             joystick = SDL_JoystickOpen(device);
         }
 
         /// <summary>
-        /// Starts a new game, runs the script to its end and rethrows what it threw.
+        /// Starts a new game, runs the script to its end and rethrows what it threw. The game is
+        /// not disposed: on DesktopGL a game started after one was disposed crashes in SDL's GL
+        /// context deletion.
         /// </summary>
         public static void Play(Func<GameDriver, IEnumerable<object>> scriptIn)
         {
-            using (NightmareGame game = new NightmareGame())
+            NightmareGame game = new NightmareGame();
+            GameDriver driver = new GameDriver(game, scriptIn);
+            game.Components.Add(driver);
+            game.IsFixedTimeStep = false;
+            game.Run();
+            SDL_JoystickDetachVirtual(driver.device);
+            if (driver.failure != null)
             {
-                GameDriver driver = new GameDriver(game, scriptIn);
-                game.Components.Add(driver);
-                game.IsFixedTimeStep = false;
-                game.Run();
-                SDL_JoystickDetachVirtual(driver.device);
-                if (driver.failure != null)
-                {
-                    throw new Exception("at frame " + driver.Frame, driver.failure);
-                }
+                throw new Exception("at frame " + driver.Frame, driver.failure);
             }
         }
 
+        /// <summary>
+        /// Runs the script up to its next plain yield; a yielded sequence of steps runs in place.
+        /// </summary>
         public override void Update(GameTime gameTime)
         {
             Frame++;
             try
             {
-                if (!script.MoveNext())
+                while (scripts.Count > 0)
                 {
-                    Game.Exit();
+                    if (!scripts.Peek().MoveNext())
+                    {
+                        scripts.Pop();
+                    }
+                    else if (scripts.Peek().Current is IEnumerable<object> steps)
+                    {
+                        scripts.Push(steps.GetEnumerator());
+                    }
+                    else
+                    {
+                        return;
+                    }
                 }
+                Game.Exit();
             }
             catch (Exception e)
             {
                 failure = e;
+                scripts.Clear();
                 Game.Exit();
             }
         }
@@ -95,9 +111,9 @@ namespace Nightmare.Tests
         public IEnumerable<object> Press(Buttons button)
         {
             Hold(button, true);
-            foreach (object f in Frames(4)) yield return f;
+            yield return Frames(4);
             Hold(button, false);
-            foreach (object f in Frames(4)) yield return f;
+            yield return Frames(4);
         }
 
         public IEnumerable<object> Frames(int count)
@@ -118,6 +134,44 @@ namespace Nightmare.Tests
                 }
                 yield return null;
             }
+        }
+
+        /// <summary>
+        /// From the logo through the press-start screen (Start) and the title slides (A skips
+        /// them) into play on level 0, then to the given level.
+        /// </summary>
+        public IEnumerable<object> IntoPlay(int level)
+        {
+            yield return Until(() => State == GameState.InTitle, 600, "the press-start screen");
+            yield return Press(Buttons.Start);
+            yield return Until(() => State == GameState.TitleSequence, 300, "the title slides");
+            yield return Press(Buttons.A);
+            if (level != 0)
+            {
+                Game.gotoMap(level);
+            }
+            yield return Until(() => Player.getGround(), 60, "the player to land");
+        }
+
+        /// <summary>
+        /// Holds the left stick until the condition holds, then lets go.
+        /// </summary>
+        public IEnumerable<object> StickUntil(float x, float y, Func<bool> condition, int maxFrames, string what)
+        {
+            Stick(x, y);
+            yield return Until(condition, maxFrames, what);
+            Stick(0, 0);
+            yield return null;
+        }
+
+        public float X
+        {
+            get { return Player.getLocation().X; }
+        }
+
+        public float Y
+        {
+            get { return Player.getLocation().Y; }
         }
 
         public T Get<T>(string field)

@@ -14,15 +14,18 @@ namespace Nightmare.Tests
 
         private static IEnumerable<object> Script(GameDriver d)
         {
-            foreach (object f in d.Until(() => d.State == GameState.InTitle, 600, "the press-start screen")) yield return f;
-            foreach (object f in d.Press(Buttons.Start)) yield return f;
-            foreach (object f in d.Until(() => d.State == GameState.TitleSequence, 300, "the title slides")) yield return f;
-            foreach (object f in d.Press(Buttons.A)) yield return f;
+            yield return d.Until(() => d.Get<float>("logoScreenAlpha") == 100, 200, "the logo to fade in");
+            yield return d.Until(() => d.State == GameState.InTitle, 400, "the press-start screen");
+            yield return d.Until(() => d.Get<int>("startScreenAlpha") == 100, 200, "the press-start screen to fade in");
+            yield return d.Press(Buttons.Start);
+            yield return d.Until(() => d.State == GameState.TitleSequence, 200, "the title slides");
+            yield return d.Until(() => d.Get<int>("titleSequenceAlpha") == 100, 200, "the first slide to fade in");
+            yield return d.Press(Buttons.A);
             Assert.Equal(GameState.Playing, d.State);
-            foreach (object f in d.Frames(120)) yield return f;
+            yield return d.Frames(60);
             Assert.Equal(0, d.Level.getCurrLevelNumber());
             Assert.True(d.Player.getGround());
-            Assert.Equal(1000 - 50 - 2, d.Player.getLocation().Y);
+            Assert.Equal(1000 - 50 - 2, d.Y);
         }
     }
 }
