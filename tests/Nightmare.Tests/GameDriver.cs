@@ -20,6 +20,7 @@ namespace Nightmare.Tests
         [DllImport("libSDL2-2.0.so.0")] private static extern IntPtr SDL_JoystickOpen(int index);
         [DllImport("libSDL2-2.0.so.0")] private static extern int SDL_JoystickSetVirtualButton(IntPtr joy, int button, byte down);
         [DllImport("libSDL2-2.0.so.0")] private static extern int SDL_JoystickSetVirtualAxis(IntPtr joy, int axis, short value);
+        [DllImport("libSDL2-2.0.so.0")] private static extern int SDL_PushEvent(byte[] sdlEvent);
 
         private static readonly Buttons[] buttonOrder = { Buttons.A, Buttons.B, Buttons.X, Buttons.Y, Buttons.Back, Buttons.BigButton, Buttons.Start,
             Buttons.LeftStick, Buttons.RightStick, Buttons.LeftShoulder, Buttons.RightShoulder, Buttons.DPadUp, Buttons.DPadDown, Buttons.DPadLeft, Buttons.DPadRight };
@@ -40,9 +41,14 @@ namespace Nightmare.Tests
         }
 
         /// <summary>
-        /// Starts a new game, runs the script to its end and rethrows what it threw. The game is
-        /// not disposed: on DesktopGL a game started after one was disposed crashes in SDL's GL
-        /// context deletion.
+        /// Games that have run. They are neither disposed nor let go: on DesktopGL a game started
+        /// after one was disposed crashes in SDL's GL context deletion, and so would the finalizers
+        /// of a collected game's parts.
+        /// </summary>
+        private static readonly List<NightmareGame> finished = new List<NightmareGame>();
+
+        /// <summary>
+        /// Starts a new game, runs the script to its end and rethrows what it threw.
         /// </summary>
         public static void Play(Func<GameDriver, IEnumerable<object>> scriptIn)
         {
@@ -51,6 +57,7 @@ namespace Nightmare.Tests
             game.Components.Add(driver);
             game.IsFixedTimeStep = false;
             game.Run();
+            finished.Add(game);
             SDL_JoystickDetachVirtual(driver.device);
             if (driver.failure != null)
             {
@@ -94,6 +101,18 @@ namespace Nightmare.Tests
         public void Hold(Buttons button, bool down)
         {
             SDL_JoystickSetVirtualButton(joystick, Array.IndexOf(buttonOrder, button), (byte)(down ? 1 : 0));
+        }
+
+        /// <summary>
+        /// Queues an SDL key-down event (type 0x300, key code at byte 20) for the game to read.
+        /// </summary>
+        public void KeyDown(int sdlKeyCode)
+        {
+            byte[] sdlEvent = new byte[56];
+            BitConverter.GetBytes(0x300).CopyTo(sdlEvent, 0);
+            sdlEvent[12] = 1;
+            BitConverter.GetBytes(sdlKeyCode).CopyTo(sdlEvent, 20);
+            SDL_PushEvent(sdlEvent);
         }
 
         /// <summary>
