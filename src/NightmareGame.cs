@@ -833,12 +833,8 @@ namespace Nightmare
                         //Makes sure the start screen is reset for when a user comes back to the menu.
                         startScreenAlpha = TITLESEQUENCEFADETIME;
                         setStartScreenOpacity(startScreenAlpha);
-                        // The slides start over from the first, fading in, when a user comes back.
+                        // The slides start over from the first when a user comes back.
                         sequenceFrameNumber = 0;
-                        counter = 0;
-                        titleSequenceAlpha = 0;
-                        titleSequenceModifier = 1;
-                        titleSequenceChange = true;
                     }
                 }
 
