@@ -26,9 +26,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 
     public class Gamer
     {
-        private static readonly SignedInGamer[] signedIn = { new SignedInGamer(), new SignedInGamer(), new SignedInGamer(), new SignedInGamer() };
-
-        public static SignedInGamerCollection SignedInGamers { get; } = new SignedInGamerCollection(signedIn);
+        public static SignedInGamerCollection SignedInGamers { get; } = new SignedInGamerCollection();
     }
 
     public class SignedInGamer : Gamer
@@ -38,11 +36,10 @@ namespace Microsoft.Xna.Framework.GamerServices
 
     public class SignedInGamerCollection
     {
-        private readonly SignedInGamer[] gamers;
+        private readonly SignedInGamer[] gamers = { new SignedInGamer(), new SignedInGamer(), new SignedInGamer(), new SignedInGamer() };
 
-        internal SignedInGamerCollection(SignedInGamer[] gamersIn)
+        internal SignedInGamerCollection()
         {
-            gamers = gamersIn;
         }
 
         public SignedInGamer this[PlayerIndex index]
