@@ -4,8 +4,10 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+using Xunit;
 
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Nightmare.Tests
 {
@@ -181,6 +183,11 @@ namespace Nightmare.Tests
             yield return Until(condition, maxFrames, what);
             Stick(0, 0);
             yield return null;
+        }
+
+        public void AssertMusic(string name)
+        {
+            Assert.Same(Game.Content.Load<Song>(name), MediaPlayer.Queue.ActiveSong);
         }
 
         public float X

@@ -214,7 +214,7 @@ namespace Nightmare.Tests
             yield return d.StickUntil(1, 0, () => d.X + 15 >= 1110, 600, "the continue door");
             yield return d.Press(Buttons.X);
             Assert.Equal(5, d.Level.getCurrLevelNumber());
-            Assert.Same(d.Game.Content.Load<Song>("Music/NightmareLevel5Music"), MediaPlayer.Queue.ActiveSong);
+            d.AssertMusic("Music/NightmareLevel5Music");
         }
 
         [Fact]
@@ -248,7 +248,7 @@ namespace Nightmare.Tests
             yield return null;
             Assert.Equal(GameState.InTitle, d.State);
             Assert.Equal(0, d.Level.getCurrLevelNumber());
-            Assert.Same(d.Game.Content.Load<Song>("Music/PressStartMusic"), MediaPlayer.Queue.ActiveSong);
+            d.AssertMusic("Music/PressStartMusic");
 
             yield return d.Press(Buttons.Start);
             yield return d.Until(() => d.State == GameState.TitleSequence, 200, "the title slides");

@@ -11,11 +11,6 @@ namespace Nightmare.Tests
     {
         private const float FLOORY = 1000 - 50 - 2;
 
-        private static void AssertMusic(GameDriver d, string name)
-        {
-            Assert.Same(d.Game.Content.Load<Song>(name), MediaPlayer.Queue.ActiveSong);
-        }
-
         [Fact]
         public void StickRunsAJumpsTheGapTheWallStopsAndTheScreenSidesHold()
         {
@@ -89,7 +84,7 @@ namespace Nightmare.Tests
             yield return d.StickUntil(1, 0, () => d.X + 15 >= 810, 400, "the exit door");
             yield return d.Press(Buttons.X);
             Assert.Equal(1, d.Level.getCurrLevelNumber());
-            AssertMusic(d, "Music/NightmareLevel1Music");
+            d.AssertMusic("Music/NightmareLevel1Music");
             Assert.Equal(new Vector2(100, 1000 - 52), d.Player.getLocation());
         }
 
@@ -200,7 +195,7 @@ namespace Nightmare.Tests
             // Level 3's exit door at x 1700 is taken on contact.
             yield return d.StickUntil(1, 0, () => d.Level.getCurrLevelNumber() != 3, 1000, "the touch door");
             Assert.Equal(0, d.Level.getCurrLevelNumber());
-            AssertMusic(d, "Music/NightmareTitleMusic");
+            d.AssertMusic("Music/NightmareTitleMusic");
 
             Guide.IsTrialMode = false;
             try
@@ -208,7 +203,7 @@ namespace Nightmare.Tests
                 d.Game.gotoMap(3);
                 yield return d.StickUntil(1, 0, () => d.Level.getCurrLevelNumber() != 3, 1000, "the touch door");
                 Assert.Equal(4, d.Level.getCurrLevelNumber());
-                AssertMusic(d, "Music/NightmareLevel4Music");
+                d.AssertMusic("Music/NightmareLevel4Music");
             }
             finally
             {
@@ -229,13 +224,13 @@ namespace Nightmare.Tests
             yield return d.Press(Buttons.X);
             Assert.Equal(13, d.Level.getCurrLevelNumber());
             Assert.Equal(GameState.Credits, d.State);
-            AssertMusic(d, "Music/NightmareCreditMusic");
+            d.AssertMusic("Music/NightmareCreditMusic");
             Assert.False(MediaPlayer.IsRepeating);
 
             yield return d.Until(() => d.Level.getCurrLevelNumber() != 13, 3000, "the credits to roll");
             Assert.Equal(0, d.Level.getCurrLevelNumber());
             Assert.Equal(GameState.Playing, d.State);
-            AssertMusic(d, "Music/NightmareTitleMusic");
+            d.AssertMusic("Music/NightmareTitleMusic");
             Assert.True(MediaPlayer.IsRepeating);
         }
     }
