@@ -516,10 +516,9 @@ namespace Nightmare
                             aura1Rect.X = (int)trig.getLocation().X - targetDisplacementX;
                             aura1Rect.Y = (int)trig.getLocation().Y - targetDisplacementY;
 
-                            if (trig.getTarget() != -1)
+                            // A target id that matches no trigger counts as no target.
+                            if (trig.getTarget() != -1 && findTriggerById(trig.getTarget()) != null)
                             {
-                                // This expects the target id to exist. findTriggerById returns
-                                // null for an unknown id.
                                 Vector2 destinationLocation = findTriggerById(trig.getTarget()).getLocation();
                                 aura2Rect.X = (int)destinationLocation.X - targetDisplacementX;
                                 aura2Rect.Y = (int)destinationLocation.Y - targetDisplacementY;

@@ -97,8 +97,13 @@ namespace Nightmare.Tests
         private static IEnumerable<object> Teleport(GameDriver d)
         {
             yield return d.IntoPlay(2);
-            // Door 46 on the floor at x 400 targets door 47, hanging from the ceiling at (1400, 200).
+            // Door 10 on the floor at x 400 targets door 11, hanging from the ceiling at (1400, 200).
+            // A target that matches no trigger counts as none: no aura shows.
+            d.Level.findTriggerById(10).setTarget(99);
             yield return d.StickUntil(1, 0, () => d.X + 15 >= 410, 200, "the floor door");
+            Assert.Equal(0, GameDriver.Get<Color>(d.Level, "auraOpacity").A);
+            d.Level.findTriggerById(10).setTarget(11);
+            yield return null;
             Assert.Equal(204, GameDriver.Get<Color>(d.Level, "auraOpacity").A);
             Assert.Equal(1400 - 24, GameDriver.Get<Rectangle>(d.Level, "aura2Rect").X);
             yield return d.Press(Buttons.X);
