@@ -615,6 +615,8 @@ namespace Nightmare
                 // each frame until the Guide closes.
                 if (!Guide.IsVisible)
                 {
+                    // Read again, since a sign-in through the Guide may have given a profile.
+                    player.Profile = Gamer.SignedInGamers[player.getPlayerIndex()];
                     if (player.Profile != null)
                     {
                         object getDevice = "Get Player Storage Device";

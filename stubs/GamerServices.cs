@@ -1,7 +1,8 @@
 // Stand-in for XNA's Microsoft.Xna.Framework.GamerServices (sign-in, Guide and marketplace),
 // which MonoGame does not have. It holds only what the game calls: every controller has a
-// signed-in local profile, the Guide never opens, the storage selector completes at once with a
-// connected device, and the game runs as an unpaid trial.
+// signed-in local profile unless a test signs it out, the sign-in Guide closes at the next update
+// with a profile on each controller, the storage selector completes at once with a connected
+// device, and the game runs as an unpaid trial.
 using System;
 using System.Threading.Tasks;
 using Microsoft.Xna.Framework.Storage;
@@ -12,6 +13,21 @@ namespace Microsoft.Xna.Framework.GamerServices
     {
         public GamerServicesComponent(Game game) : base(game)
         {
+        }
+
+        public override void Update(GameTime gameTime)
+        {
+            if (Guide.IsVisible)
+            {
+                for (PlayerIndex index = PlayerIndex.One; index <= PlayerIndex.Four; index++)
+                {
+                    if (Gamer.SignedInGamers[index] == null)
+                    {
+                        Gamer.SignedInGamers[index] = new SignedInGamer();
+                    }
+                }
+                Guide.IsVisible = false;
+            }
         }
     }
 
@@ -45,15 +61,13 @@ namespace Microsoft.Xna.Framework.GamerServices
         public SignedInGamer this[PlayerIndex index]
         {
             get { return gamers[(int)index]; }
+            internal set { gamers[(int)index] = value; }
         }
     }
 
     public static class Guide
     {
-        public static bool IsVisible
-        {
-            get { return false; }
-        }
+        public static bool IsVisible { get; internal set; }
 
         /// <summary>
         /// No purchase can be made here, so the game is always a trial; only a test sets this.
@@ -62,6 +76,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         public static void ShowSignIn(int paneCount, bool onlineOnly)
         {
+            IsVisible = true;
         }
 
         public static void ShowMarketplace(PlayerIndex player)
