@@ -726,9 +726,10 @@ namespace Nightmare
                     }
                     else
                     {
-                        // After RemoveAt, the next mob shifts into this index and the loop index
-                        // still advances.
+                        // The next mob shifts into this index, so the index steps back to
+                        // update it this frame.
                         mobs.RemoveAt(test);
+                        test--;
 
                     }
                 }
@@ -964,9 +965,10 @@ namespace Nightmare
                 {
                     
                     mobs[collision].changeHP(-10);
-                    // After RemoveAt, the next projectile shifts into this index and the loop
-                    // index still advances.
+                    // The next projectile shifts into this index, so the index steps back to
+                    // move it this frame.
                     proj.RemoveAt(test);
+                    test--;
                 }
             }
 

@@ -291,13 +291,13 @@ namespace Nightmare
                 {
                     // Opens the container on the stored device field, not on deviceIn; only
                     // deviceIn is checked for null and connection.
-                    StorageContainer container = device.OpenContainer("Nightmare");
+                    using StorageContainer container = device.OpenContainer("Nightmare");
                     string filename = Path.Combine(container.Path, "saveFile.nm");
 
                     //If the file exists, reader loads in the integer formatted level.  If it doesn't exist, it sets to level 1.
                     if (File.Exists(filename))
                     {
-                        FileStream stream = new FileStream(filename, FileMode.Open, FileAccess.Read);
+                        using FileStream stream = new FileStream(filename, FileMode.Open, FileAccess.Read);
                         if (stream != null)
                         {
                             BinaryReader reader = new BinaryReader(stream);
