@@ -517,9 +517,10 @@ namespace Nightmare
                             aura1Rect.Y = (int)trig.getLocation().Y - targetDisplacementY;
 
                             // A target id that matches no trigger counts as no target.
-                            if (trig.getTarget() != -1 && findTriggerById(trig.getTarget()) != null)
+                            Trigger target = trig.getTarget() != -1 ? findTriggerById(trig.getTarget()) : null;
+                            if (target != null)
                             {
-                                Vector2 destinationLocation = findTriggerById(trig.getTarget()).getLocation();
+                                Vector2 destinationLocation = target.getLocation();
                                 aura2Rect.X = (int)destinationLocation.X - targetDisplacementX;
                                 aura2Rect.Y = (int)destinationLocation.Y - targetDisplacementY;
                                 setAuraOpacity(.8f);
