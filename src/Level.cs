@@ -1716,9 +1716,9 @@ namespace Nightmare
             bool notEndFile = true;
 
             string finalFile = Path.Combine(Microsoft.Xna.Framework.Storage.StorageContainer.TitleLocation, "level" + currLevelNumber + ".beans");
-            BinaryReader bWriter = new BinaryReader(File.Open(finalFile, FileMode.Open, FileAccess.Read));
+            BinaryReader reader = new BinaryReader(File.Open(finalFile, FileMode.Open, FileAccess.Read));
             // This selects the background. An unknown id leaves backgroundImage unset.
-            fileType = (int)bWriter.ReadInt32();
+            fileType = reader.ReadInt32();
 
             switch (fileType)
             {
@@ -1793,11 +1793,11 @@ namespace Nightmare
 
 
             // This value is read only to skip it.
-            fileType = bWriter.ReadInt32();
+            fileType = reader.ReadInt32();
 
            
             //end win Condition
-            fileType = bWriter.ReadInt32();
+            fileType = reader.ReadInt32();
 
             switch (fileType)
             {
@@ -1815,7 +1815,7 @@ namespace Nightmare
 
             while (notEndFile)
             {
-                fileType = bWriter.ReadInt32();
+                fileType = reader.ReadInt32();
                 
 
                 // Type, Location, Scale and Rotation records go to whichever layer the last layer
@@ -1824,7 +1824,7 @@ namespace Nightmare
                 if (fileType == (int)FileCode.Type)
                 {
 
-                    int filePasser = bWriter.ReadInt32();
+                    int filePasser = reader.ReadInt32();
 
                     if (currentLayer == 0)
                     {
@@ -1848,9 +1848,9 @@ namespace Nightmare
                 {
                     // A location is three ints, of which the middle one is dropped. Positions are
                     // stored as flat x, y pairs, so asset n uses indices 2n and 2n + 1.
-                    int filePasserOne = bWriter.ReadInt32();
-                    bWriter.ReadInt32();
-                    int filePasserTwo = bWriter.ReadInt32();
+                    int filePasserOne = reader.ReadInt32();
+                    reader.ReadInt32();
+                    int filePasserTwo = reader.ReadInt32();
                     if (currentLayer == 0)
                     {
 
@@ -1882,7 +1882,7 @@ namespace Nightmare
                 {
 
                    
-                        double filePasser = bWriter.ReadDouble();
+                        double filePasser = reader.ReadDouble();
                         if (currentLayer == 0)
                         {
                             backgroundScale.Add(filePasser);
@@ -1904,7 +1904,7 @@ namespace Nightmare
                 else if (fileType == (int)FileCode.Rotation)
                 {
 
-                    double filePasser = bWriter.ReadDouble();
+                    double filePasser = reader.ReadDouble();
                     if (currentLayer == 0)
                     {
                         backgroundRotation.Add(filePasser);
@@ -1925,26 +1925,25 @@ namespace Nightmare
                 }
                 else if (fileType == (int)FileCode.ActionProperties)
                 {
-                    int filePasser = bWriter.ReadInt32();
-                    actionPropertyAssetOne.Add(filePasser);
+                    actionPropertyAssetOne.Add(reader.ReadInt32());
 
-                    filePasser = bWriter.ReadInt32();
-                    actionPropertyAssetTwo.Add(bWriter.ReadInt32());
+                    reader.ReadInt32();
+                    actionPropertyAssetTwo.Add(reader.ReadInt32());
 
-                    filePasser = bWriter.ReadInt32();
-                    actionPropertyAssetThree.Add(bWriter.ReadInt32());
+                    reader.ReadInt32();
+                    actionPropertyAssetThree.Add(reader.ReadInt32());
 
-                    filePasser = bWriter.ReadInt32();
-                    actionPropertyAssetFour.Add(bWriter.ReadInt32());
+                    reader.ReadInt32();
+                    actionPropertyAssetFour.Add(reader.ReadInt32());
 
-                    filePasser = bWriter.ReadInt32();
-                    actionPropertyAssetFour.Add(bWriter.ReadInt32());
+                    reader.ReadInt32();
+                    actionPropertyAssetFour.Add(reader.ReadInt32());
 
-                    filePasser = bWriter.ReadInt32();
-                    actionPropertyAssetSix.Add(bWriter.ReadInt32());
+                    reader.ReadInt32();
+                    actionPropertyAssetSix.Add(reader.ReadInt32());
 
-                    filePasser = bWriter.ReadInt32();
-                    actionPropertyAssetFive.Add(bWriter.ReadInt32());
+                    reader.ReadInt32();
+                    actionPropertyAssetFive.Add(reader.ReadInt32());
                     
                 }
                 else if (fileType == (int)FileCode.Backgrounds)
@@ -1973,12 +1972,12 @@ namespace Nightmare
                     heightMap.Add(new Ledge());
                     currentLedge++;
 
-                    fileType = bWriter.ReadInt32();
+                    fileType = reader.ReadInt32();
                     //while we haven't hit the end of the height map point specification
                     while (fileType != (int)FileCode.EndHeightPoints)
                     {
-                        heightMap[currentLedge].setPoint((int)(fileType * scaleFactorX2 + titleSafeArea.X), (int)(bWriter.ReadInt32() * scaleFactorY2 + titleSafeArea.Y));
-                        fileType = bWriter.ReadInt32();
+                        heightMap[currentLedge].setPoint((int)(fileType * scaleFactorX2 + titleSafeArea.X), (int)(reader.ReadInt32() * scaleFactorY2 + titleSafeArea.Y));
+                        fileType = reader.ReadInt32();
                     }
 
                 }
@@ -1988,12 +1987,12 @@ namespace Nightmare
                     wallMap.Add(new WallLedge());
                     currentWallLedge++;
 
-                    fileType = bWriter.ReadInt32();
+                    fileType = reader.ReadInt32();
                     //while we haven't hit the end of the wall map point specification
                     while (fileType != (int)FileCode.WallMapEnd)
                     {
-                        wallMap[currentWallLedge].setPoint((int)(fileType * scaleFactorX2 + titleSafeArea.X), (int)(bWriter.ReadInt32() * scaleFactorY2 + titleSafeArea.Y));
-                        fileType = bWriter.ReadInt32();
+                        wallMap[currentWallLedge].setPoint((int)(fileType * scaleFactorX2 + titleSafeArea.X), (int)(reader.ReadInt32() * scaleFactorY2 + titleSafeArea.Y));
+                        fileType = reader.ReadInt32();
                     }
 
                 }
@@ -2010,7 +2009,7 @@ namespace Nightmare
             }
 
             //Close the file
-            bWriter.Close();
+            reader.Close();
 
             //set Asset Types
             currentLayer = 0;
@@ -2226,8 +2225,6 @@ namespace Nightmare
                     // The spawn marker is not added to any layer. It supplies only the player
                     // start position and, through its second property, the starting gravity.
                     playerSpawn = tempReg.getLocation();
-
-                    PlayerSpawn pSpawn = (PlayerSpawn)tempReg;
 
                     actionPropertyAssetOne.RemoveAt(0);
 
