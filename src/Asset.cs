@@ -56,7 +56,7 @@ namespace Nightmare
             rotation = 0;
         }
 
-        public Asset(Texture2D textureIn, int xIn, int yIn, int asseTypeIn)
+        public Asset(Texture2D textureIn, int xIn, int yIn, int assetTypeIn)
         {
             graphic = textureIn;
             location.X = xIn;
@@ -71,7 +71,7 @@ namespace Nightmare
             frameCount = 0;
             timeCount = 0;
             isAnimated = false;
-            assetType = asseTypeIn;
+            assetType = assetTypeIn;
             scale = 1.0f;
             rotation = 0;
         }

@@ -15,8 +15,8 @@ namespace Nightmare
         /// Compared with Player.getOrientation, where 1 means gravity is negative.
         /// </summary>
         int orientation; //positive or negative.. 1 means ladder goes up..0 means ladder goes down
-        public Ladder(Texture2D textureIn, int xIn, int yIn, int widthIn, int heightIn, int asseTypeIn, int orientationIn)
-            : base(textureIn, xIn, yIn, widthIn, heightIn, asseTypeIn)
+        public Ladder(Texture2D textureIn, int xIn, int yIn, int widthIn, int heightIn, int assetTypeIn, int orientationIn)
+            : base(textureIn, xIn, yIn, widthIn, heightIn, assetTypeIn)
         {
             orientation = orientationIn;
         }

@@ -18,9 +18,6 @@ namespace Nightmare
         private const Buttons PAUSECANCELBUTTON = Buttons.B;
         private const Buttons PAUSEACTIONBUTTON = Buttons.A;
 
-        /// <summary>
-        /// This value is also passed as an animation parameter for asset code 100 in translateCode.
-        /// </summary>
         private const int WallMapHeightDisplacement = 10;
         Texture2D background;
 
@@ -127,8 +124,8 @@ namespace Nightmare
         GraphicsDeviceManager graphics;
         private bool foreGroundVisible = false;
 
-        private String triggerWidth = "None";
-        private String triggerX = "None";
+        private String ladderY = "None";
+        private String ladderX = "None";
 
 
         /// <summary>
@@ -642,7 +639,7 @@ namespace Nightmare
 
         /// <summary>
         /// This checks ladders of the given orientation. The last touched ladder's position is kept
-        /// as text in triggerWidth and triggerX.
+        /// as text in ladderY and ladderX.
         /// </summary>
         public Boolean checkLadder(Vector2 locIn, int orientationIn)
         {
@@ -653,14 +650,14 @@ namespace Nightmare
                 if (actionLayerAssets[j].getType().Equals("Ladder"))
                 {
 
-                    Ladder trig = (Ladder)actionLayerAssets[j];
-                    if (trig.contains(locIn) && trig.getOrientation() == orientationIn)
+                    Ladder ladder = (Ladder)actionLayerAssets[j];
+                    if (ladder.contains(locIn) && ladder.getOrientation() == orientationIn)
                     {
 
 
 
-                        triggerWidth = trig.location.Y.ToString();
-                        triggerX = trig.location.X.ToString();
+                        ladderY = ladder.location.Y.ToString();
+                        ladderX = ladder.location.X.ToString();
 
                         return true;
 
@@ -1629,7 +1626,7 @@ namespace Nightmare
 
             else if (codeIn == 100) //testAnimation
             {
-                return new Asset(Content.Load<Texture2D>("animatedprops/desertskullsprite"), 115, 154, true, 3, WallMapHeightDisplacement, codeIn);
+                return new Asset(Content.Load<Texture2D>("animatedprops/desertskullsprite"), 115, 154, true, 3, 10, codeIn);
             }
 
             else if (codeIn == 101) //testAnimation

@@ -388,26 +388,26 @@ namespace Nightmare
             // Stores the draw scale so later width calculations (death, respawn) use it.
             scaleFactorX = scaleFactors.X;
             scaleFactorY = scaleFactors.Y;
-            SpriteEffects check;
+            SpriteEffects effects;
             // Under negative gravity the sprite is also flipped vertically, added on top of the
             // facing flip.
             if (getGravity() < 0)
             {
-                check = SpriteEffects.FlipVertically | faceDirection;
+                effects = SpriteEffects.FlipVertically | faceDirection;
             }
             else
             {
-                check = faceDirection;
+                effects = faceDirection;
             }
             if (aiming)
             {
                 if (!onGround)
                 {
-                    spriteBatch.Draw(body, getLocationRect(), getSourceRect(), Color.White, 0.0f, new Vector2(0, 0), check, 0);
+                    spriteBatch.Draw(body, getLocationRect(), getSourceRect(), Color.White, 0.0f, new Vector2(0, 0), effects, 0);
                 }
                 else
                 {
-                    spriteBatch.Draw(body, getLocationRect(), getSourceRect(), Color.White, 0.0f, new Vector2(0, 0), check, 0);
+                    spriteBatch.Draw(body, getLocationRect(), getSourceRect(), Color.White, 0.0f, new Vector2(0, 0), effects, 0);
                 }
 
             }
@@ -415,11 +415,11 @@ namespace Nightmare
             {
                 if (!onGround)
                 {
-                    spriteBatch.Draw(body, getLocationRect(), getSourceRect(), Color.White, 0.0f, new Vector2(0, 0), check, 0);
+                    spriteBatch.Draw(body, getLocationRect(), getSourceRect(), Color.White, 0.0f, new Vector2(0, 0), effects, 0);
                 }
                 else
                 {
-                    spriteBatch.Draw(body, getLocationRect(), getSourceRect(), Color.White, 0.0f, new Vector2(0, 0), check, 0);
+                    spriteBatch.Draw(body, getLocationRect(), getSourceRect(), Color.White, 0.0f, new Vector2(0, 0), effects, 0);
                 }
             }
 

@@ -22,7 +22,7 @@ namespace Nightmare
         /// Maps the numeric action code 4 to 7 onto an action; any other code, including 0 to 3,
         /// leaves the trigger with Actions.None.
         /// </summary>
-        public Trigger(Texture2D textureIn, int xIn, int yIn, int widthIn, int heightIn, int asseTypeIn, int orientationIn, int actionIn) : base(textureIn, xIn, yIn, widthIn, heightIn, asseTypeIn)
+        public Trigger(Texture2D textureIn, int xIn, int yIn, int widthIn, int heightIn, int assetTypeIn, int orientationIn, int actionIn) : base(textureIn, xIn, yIn, widthIn, heightIn, assetTypeIn)
         {
             if (actionIn == 4)
             {

@@ -10,8 +10,8 @@ namespace Nightmare
 {
     class Wall : ScriptedAsset
     {
-        public Wall(Texture2D textureIn, int xIn, int yIn, int widthIn, int heightIn, int asseTypeIn) : 
-            base(textureIn, xIn, yIn, widthIn, heightIn, asseTypeIn)
+        public Wall(Texture2D textureIn, int xIn, int yIn, int widthIn, int heightIn, int assetTypeIn) : 
+            base(textureIn, xIn, yIn, widthIn, heightIn, assetTypeIn)
         {
         }
 
