@@ -322,8 +322,8 @@ namespace Nightmare
 
             // The auras start off-screen at x = -100 and are moved onto triggers by
             // triggerContain.
-            aura1Rect = new Rectangle(-100, (int)0, (int)(auraGraphic.Width * scaleFactorX), (int)(auraGraphic.Height * scaleFactorY));
-            aura2Rect = new Rectangle(-100, (int)0, (int)(auraGraphic.Width * scaleFactorX), (int)(auraGraphic.Height * scaleFactorY));
+            aura1Rect = new Rectangle(-100, 0, (int)(auraGraphic.Width * scaleFactorX), (int)(auraGraphic.Height * scaleFactorY));
+            aura2Rect = new Rectangle(-100, 0, (int)(auraGraphic.Width * scaleFactorX), (int)(auraGraphic.Height * scaleFactorY));
 
             upsideDownRect = new Rectangle((int)((graphics.GraphicsDevice.Viewport.Width / 2) - ((upsideDown.Width * scaleFactorX) / 2)), (int)((graphics.GraphicsDevice.Viewport.Height / 2) - (upsideDown.Height * scaleFactorY) / 2), (int)(upsideDown.Width * scaleFactorX), (int)(upsideDown.Height * scaleFactorY));
             pauseScreen = Content.Load<Texture2D>("Misc/PauseScreen");
@@ -340,9 +340,9 @@ namespace Nightmare
             optionsScreenLocation = new Rectangle((int)((graphics.GraphicsDevice.Viewport.Width / 2) - ((optionsScreen.Width * scaleFactorX) / 2)), (int)((graphics.GraphicsDevice.Viewport.Height / 2) - (optionsScreen.Height * scaleFactorY) / 2), (int)(optionsScreen.Width * scaleFactorX), (int)(optionsScreen.Height * scaleFactorY));
             // The X offsets here are fixed pixels. drawSelf overwrites X with a scaled offset
             // before drawing.
-            optionsMusicTabLocation = new Rectangle((int)(optionsScreenLocation.X + 660), (int)(optionsScreenLocation.Y + 240), (int)(optionsSoundFXTab.Width * scaleFactorX), (int)(optionsSoundFXTab.Height * scaleFactorY));
-            optionsSoundFXTabLocation = new Rectangle((int)(optionsScreenLocation.X + 660), (int)(optionsScreenLocation.Y + 74), (int)(optionsSoundFXTab.Width * scaleFactorX), (int)(optionsSoundFXTab.Height * scaleFactorY));
-            optionsArrowLocation = new Rectangle((int)(optionsScreenLocation.X - 249), (int)((optionsScreenLocation.Y + 42)), (int)(pauseArrow.Width * scaleFactorX), (int)(pauseArrow.Height * scaleFactorY));
+            optionsMusicTabLocation = new Rectangle(optionsScreenLocation.X + 660, optionsScreenLocation.Y + 240, (int)(optionsSoundFXTab.Width * scaleFactorX), (int)(optionsSoundFXTab.Height * scaleFactorY));
+            optionsSoundFXTabLocation = new Rectangle(optionsScreenLocation.X + 660, optionsScreenLocation.Y + 74, (int)(optionsSoundFXTab.Width * scaleFactorX), (int)(optionsSoundFXTab.Height * scaleFactorY));
+            optionsArrowLocation = new Rectangle(optionsScreenLocation.X - 249, optionsScreenLocation.Y + 42, (int)(pauseArrow.Width * scaleFactorX), (int)(pauseArrow.Height * scaleFactorY));
        
         }
 
@@ -613,11 +613,11 @@ namespace Nightmare
 
                                 }
 
-                                return (trig).getDestination();
+                                return trig.getDestination();
 
 
                             }
-                            return (trig).getDestination();
+                            return trig.getDestination();
 
                         }
                         else if (trig.getAction() == (int)TriggerActions.Level)
@@ -2347,7 +2347,7 @@ namespace Nightmare
             for (int i = 0; i < actionLayerAssets.Count(); i++)
             {
                 
-                spriteBatch.Draw(actionLayerAssets[i].getGraphic(), new Rectangle((int)actionLayerAssets[i].location.X, (int)actionLayerAssets[i].location.Y, (int)actionLayerAssets[i].width, (int)actionLayerAssets[i].height),
+                spriteBatch.Draw(actionLayerAssets[i].getGraphic(), new Rectangle((int)actionLayerAssets[i].location.X, (int)actionLayerAssets[i].location.Y, actionLayerAssets[i].width, actionLayerAssets[i].height),
                     actionLayerAssets[i].getSourceRect(), Color.White);
 
             }
@@ -2385,7 +2385,7 @@ namespace Nightmare
                            
                         }
                         else{
-                            spriteBatch.Draw(actionLayerAssets[i].getGraphic(), new Rectangle((int)actionLayerAssets[i].location.X, (int)actionLayerAssets[i].location.Y, (int)actionLayerAssets[i].width, (int)actionLayerAssets[i].height),
+                            spriteBatch.Draw(actionLayerAssets[i].getGraphic(), new Rectangle((int)actionLayerAssets[i].location.X, (int)actionLayerAssets[i].location.Y, actionLayerAssets[i].width, actionLayerAssets[i].height),
                                 actionLayerAssets[i].getSourceRect(), Color.White);}
 
                     }

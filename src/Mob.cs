@@ -35,7 +35,7 @@ namespace Nightmare
         /// call, so from rest the cap of 12 is reached after 24 calls.
         /// </summary>
         public float maxFallSpeed = 12;
-        public float FALLSPEED = (float)0.5;
+        public float FALLSPEED = 0.5f;
         public int gravity = 1;
         public Boolean onLadder = false;
         protected Boolean dead = false;
