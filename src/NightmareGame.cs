@@ -155,14 +155,12 @@ namespace Nightmare
 
         protected override void Initialize()
         {
-            SignedInGamer tempGamer = null;
-
             titleSequence = new List<Texture2D>();
 
             titleSafe = GraphicsDevice.Viewport.TitleSafeArea;
             // The first player starts with no profile; one is attached when Start is pressed on
             // the title screen.
-            player = new Player(new Vector2(0, 0), Content, tempGamer, GraphicsDevice.Viewport.AspectRatio);
+            player = new Player(new Vector2(0, 0), Content, null, GraphicsDevice.Viewport.AspectRatio);
             // Added then removed right away below, so the level knows the second player while only
             // one actually plays.
             playerTwo = new Player(player.getLocation(), Content, null, GraphicsDevice.Viewport.AspectRatio);
@@ -851,7 +849,7 @@ namespace Nightmare
                     // Uses the same modifier as the title slides; it is set back to 1 before
                     // leaving this state.
                     logoScreenAlpha += titleSequenceModifier;
-                    if (logoScreenAlpha == 100)
+                    if (logoScreenAlpha == TITLESEQUENCEFADETIME)
                     {
                         titleSequenceModifier = -1;
                         openingFade = false;
