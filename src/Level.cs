@@ -633,7 +633,8 @@ namespace Nightmare
 
                     }
                 }
-            }; return new Vector2(-9999, -9999);
+            }
+            return new Vector2(-9999, -9999);
 
         }
 
@@ -2102,28 +2103,28 @@ namespace Nightmare
                 else if (tempReg.getType() == "ArcherSpawn")
                 {
 
-                    ArcherSpawn fSpawn = (ArcherSpawn)tempReg;
+                    ArcherSpawn aSpawn = (ArcherSpawn)tempReg;
 
-                    fSpawn.setCapacity(actionPropertyAssetOne[0]);
+                    aSpawn.setCapacity(actionPropertyAssetOne[0]);
                     actionPropertyAssetOne.RemoveAt(0);
 
-                    fSpawn.setRange(actionPropertyAssetTwo[0]);
+                    aSpawn.setRange(actionPropertyAssetTwo[0]);
                     actionPropertyAssetTwo.RemoveAt(0);
 
-                    fSpawn.setSpawnFrequency(actionPropertyAssetThree[0]);
+                    aSpawn.setSpawnFrequency(actionPropertyAssetThree[0]);
                     actionPropertyAssetThree.RemoveAt(0);
 
                     if (actionPropertyAssetSix[0] != 0)
                     {
-                        fSpawn.setPlayerHunter(true);
+                        aSpawn.setPlayerHunter(true);
                     }
                     else
                     {
-                        fSpawn.setPlayerHunter(false);
+                        aSpawn.setPlayerHunter(false);
                     }
                     actionPropertyAssetSix.RemoveAt(0);
 
-                    fSpawn.setDestination(new Vector2(actionPropertyAssetFour[0], actionPropertyAssetFour[1]));
+                    aSpawn.setDestination(new Vector2(actionPropertyAssetFour[0], actionPropertyAssetFour[1]));
                     actionPropertyAssetFour.RemoveAt(0);
                     actionPropertyAssetFour.RemoveAt(0);
 
@@ -2131,27 +2132,27 @@ namespace Nightmare
                     {
 
                         case (int)Actions.Attack:
-                            fSpawn.setAction(Actions.Attack);
+                            aSpawn.setAction(Actions.Attack);
                             break;
                         case (int)Actions.Die:
-                            fSpawn.setAction(Actions.Die);
+                            aSpawn.setAction(Actions.Die);
                             break;
                         case (int)Actions.Stop:
-                            fSpawn.setAction(Actions.Stop);
+                            aSpawn.setAction(Actions.Stop);
                             break;
                         case (int)Actions.None:
-                            fSpawn.setAction(Actions.None);
+                            aSpawn.setAction(Actions.None);
                             break;
 
                         default:
-                            fSpawn.setAction(Actions.None);
+                            aSpawn.setAction(Actions.None);
                             break;
 
                     }
 
                     actionPropertyAssetFive.RemoveAt(0);
 
-                    loadAsset(fSpawn);
+                    loadAsset(aSpawn);
 
                 }
                 else if (tempReg.getType() == "Trigger")
