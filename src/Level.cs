@@ -94,8 +94,8 @@ namespace Nightmare
         /// These scale factors are the title-safe area size divided by 1920x1080. Level file
         /// coordinates are scaled by them and then offset by the title-safe origin.
         /// </summary>
-        private float scaleFactorX2 = 0;
-        private float scaleFactorY2 = 0;
+        private float titleSafeScaleX = 0;
+        private float titleSafeScaleY = 0;
         private int currLevelNumber;
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace Nightmare
 
         /// <summary>
         /// Positions depend on titleSafeIn, so it must be the area the level file was laid out
-        /// against. For example, a 1728-wide safe area gives scaleFactorX2 = 0.9.
+        /// against. For example, a 1728-wide safe area gives titleSafeScaleX = 0.9.
         /// </summary>
         public Level(Texture2D backgroundIn, GraphicsDeviceManager graphicsIn, int currLevelIn, NightmareGame gameIn, Rectangle titleSafeIn)
         {
@@ -161,8 +161,8 @@ namespace Nightmare
             // asset.
             playerSpawn = new Vector2(10, 10);
             winCondition = WinCondition.None;
-            scaleFactorX2 = titleSafeIn.Width / 1920.0f;
-            scaleFactorY2 = titleSafeIn.Height / 1080.0f;
+            titleSafeScaleX = titleSafeIn.Width / 1920.0f;
+            titleSafeScaleY = titleSafeIn.Height / 1080.0f;
             scaleFactorX = graphics.GraphicsDevice.Viewport.Width / 1920.0f;
             scaleFactorY = graphics.GraphicsDevice.Viewport.Height / 1080.0f;
             currLevelNumber = currLevelIn;
@@ -1974,7 +1974,7 @@ namespace Nightmare
                     //while we haven't hit the end of the height map point specification
                     while (fileType != (int)FileCode.EndHeightPoints)
                     {
-                        heightMap[currentLedge].setPoint((int)(fileType * scaleFactorX2 + titleSafeArea.X), (int)(reader.ReadInt32() * scaleFactorY2 + titleSafeArea.Y));
+                        heightMap[currentLedge].setPoint((int)(fileType * titleSafeScaleX + titleSafeArea.X), (int)(reader.ReadInt32() * titleSafeScaleY + titleSafeArea.Y));
                         fileType = reader.ReadInt32();
                     }
 
@@ -1989,7 +1989,7 @@ namespace Nightmare
                     //while we haven't hit the end of the wall map point specification
                     while (fileType != (int)FileCode.WallMapEnd)
                     {
-                        wallMap[currentWallLedge].setPoint((int)(fileType * scaleFactorX2 + titleSafeArea.X), (int)(reader.ReadInt32() * scaleFactorY2 + titleSafeArea.Y));
+                        wallMap[currentWallLedge].setPoint((int)(fileType * titleSafeScaleX + titleSafeArea.X), (int)(reader.ReadInt32() * titleSafeScaleY + titleSafeArea.Y));
                         fileType = reader.ReadInt32();
                     }
 
@@ -2036,12 +2036,12 @@ namespace Nightmare
             {
 
                 Asset tempReg = translateCode(actionTypes[bType], Content);
-                tempReg.setLocation(new Vector2(actionLocation[(bType * 2)] * scaleFactorX2 + titleSafeArea.X, actionLocation[(bType * 2) + 1] * scaleFactorY2 + titleSafeArea.Y));
+                tempReg.setLocation(new Vector2(actionLocation[(bType * 2)] * titleSafeScaleX + titleSafeArea.X, actionLocation[(bType * 2) + 1] * titleSafeScaleY + titleSafeArea.Y));
                 // The scale is multiplied by the X/Y safe-area ratio, while width and height are
                 // scaled separately.
-                tempReg.loadScale((float)actionScale[bType] * (scaleFactorX2/scaleFactorY2));
-                tempReg.setWidth((int)(tempReg.getWidth() * scaleFactorX2));
-                tempReg.setHeight((int)(tempReg.getHeight() * scaleFactorY2));
+                tempReg.loadScale((float)actionScale[bType] * (titleSafeScaleX/titleSafeScaleY));
+                tempReg.setWidth((int)(tempReg.getWidth() * titleSafeScaleX));
+                tempReg.setHeight((int)(tempReg.getHeight() * titleSafeScaleY));
                 tempReg.loadRotation((float)actionRotation[bType]);
 
                 if (tempReg.getType() == "FootmenSpawn")
@@ -2070,7 +2070,7 @@ namespace Nightmare
 
                     // Footmen destinations are scaled but not offset by the safe-area origin.
                     // Archer and trigger destinations stay raw.
-                    fSpawn.setDestination(new Vector2(actionPropertyAssetFour[0] * scaleFactorX2, actionPropertyAssetFour[1] * scaleFactorY2));
+                    fSpawn.setDestination(new Vector2(actionPropertyAssetFour[0] * titleSafeScaleX, actionPropertyAssetFour[1] * titleSafeScaleY));
                     actionPropertyAssetFour.RemoveAt(0);
                     actionPropertyAssetFour.RemoveAt(0);
 
@@ -2256,9 +2256,9 @@ namespace Nightmare
             {
 
                 Asset tempReg = translateCode(foregroundTypes[bType], Content);
-                tempReg.setWidth((int)(tempReg.getWidth() * scaleFactorX2));
-                tempReg.setHeight((int)(tempReg.getHeight() * scaleFactorY2));
-                tempReg.setLocation(new Vector2(foregroundLocation[(bType * 2)] * scaleFactorX2 + titleSafeArea.X, foregroundLocation[(bType * 2) + 1] * scaleFactorY2 + titleSafeArea.Y));
+                tempReg.setWidth((int)(tempReg.getWidth() * titleSafeScaleX));
+                tempReg.setHeight((int)(tempReg.getHeight() * titleSafeScaleY));
+                tempReg.setLocation(new Vector2(foregroundLocation[(bType * 2)] * titleSafeScaleX + titleSafeArea.X, foregroundLocation[(bType * 2) + 1] * titleSafeScaleY + titleSafeArea.Y));
                 tempReg.loadScale((float)foregroundScale[bType]);
                
                 tempReg.loadRotation((float)foregroundRotation[bType]);
