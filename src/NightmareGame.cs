@@ -302,7 +302,6 @@ namespace Nightmare
                             // The save file holds a single Int32 level number, matching what save
                             // writes.
                             level = reader.ReadInt32();
-                            stream.Close();
                         }
                         else
                         {
@@ -313,7 +312,6 @@ namespace Nightmare
                     {
                         level = 1;
                     }
-                    container.Dispose();
                 }
                 else
                 {
