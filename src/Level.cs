@@ -18,7 +18,6 @@ namespace Nightmare
         private const Buttons PAUSECANCELBUTTON = Buttons.B;
         private const Buttons PAUSEACTIONBUTTON = Buttons.A;
 
-        private const int WallMapHeightDisplacement = 10;
         Texture2D background;
 
         private int currentLayer;
